@@ -1,0 +1,91 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+
+
+public class SoundManager_Script : MonoBehaviour {
+
+    public static SoundManager_Script _instance;
+
+    public Slider volumeSilder;
+    public Slider musicSilder;
+
+    public AudioClip mmSound;
+    public AudioClip gpSound;
+    public AudioClip buttonClick;
+    public AudioClip levelFail,levelComplete;
+
+
+    private void Awake()
+    {
+        if (_instance == null)
+        {
+            _instance = this;
+        }
+        else if (_instance != this)
+        {
+            Destroy(gameObject);
+        }
+        DontDestroyOnLoad(gameObject);
+
+    }
+
+    public void changeVolume()
+    {
+        AudioListener.volume = volumeSilder.value;
+        PlayerPrefs.SetFloat("savedVolume", volumeSilder.value);
+    }
+
+    public void changeMusic_Vol()
+    {
+        gameObject.transform.GetChild(0).GetComponent<AudioSource>().volume = musicSilder.value;
+        PlayerPrefs.SetFloat("savedMusicVolume", musicSilder.value);
+      
+    }
+
+    public void set_AudioListinerVolume(float temp)
+    {
+        AudioListener.volume = temp;
+        volumeSilder.value = temp;
+    }
+
+    public void set_AudioListinerMusic(float temp)
+    {
+        gameObject.transform.GetChild(0).GetComponent<AudioSource>().volume = temp;
+        musicSilder.value = temp;
+    }
+
+
+    public void playMusic_Sound(AudioClip temp)
+    {
+        gameObject.transform.GetChild(0).GetComponent<AudioSource>().clip = temp;
+        gameObject.transform.GetChild(0).GetComponent<AudioSource>().Play();
+    }
+
+    public void gp_Sound_Stop()
+    {
+        gameObject.transform.GetChild(0).GetComponent<AudioSource>().Stop();
+    }
+    public void gp_Sound_Resume()
+    {
+        gameObject.transform.GetChild(0).GetComponent<AudioSource>().Play();
+    }
+
+    public void buttonClickSound()
+    {
+        gameObject.transform.GetChild(2).GetComponent<AudioSource>().clip = buttonClick;
+        gameObject.transform.GetChild(2).GetComponent<AudioSource>().Play();
+    }
+
+    public void levelFail_Or_CompleteSound(AudioClip temp)
+    {
+        gameObject.transform.GetChild(3).GetComponent<AudioSource>().clip = temp;
+        gameObject.transform.GetChild(3).GetComponent<AudioSource>().Play();
+    }
+
+    public void Stop_levelFail_Or_CompleteSound()
+    {
+        gameObject.transform.GetChild(3).GetComponent<AudioSource>().Stop();
+    }
+
+}
