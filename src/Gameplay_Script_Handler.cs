@@ -1004,7 +1004,7 @@ public class Gameplay_Script_Handler : MonoBehaviour
             StartCoroutine(delayedTimeScaler_CompleteFail());
             // Coins for the level are added after the time slowdown is scheduled but within the
             // same call. They are granted whichever dialog shows.
-            MyStoreHandler.myStoreInstance.setTotalCoins(MyStoreHandler.myStoreInstance.assignCoinsPerLevel(selectedLevel_Prefs));
+            MyStoreHandler.myStoreInstance.setTotalCoins(MyStoreHandler.myStoreInstance.getTotalCoins() + MyStoreHandler.myStoreInstance.assignCoinsPerLevel(selectedLevel_Prefs));
             GPCoinsText.text = MyStoreHandler.myStoreInstance.getTotalCoins().ToString();
             print( "thisreward" + GPCoinsText );
         }

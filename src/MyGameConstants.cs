@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Invector.CharacterController;
 using UnityEngine.UI;
-using UnityEngine.Advertisements;
 
     
   public class MyGameConstants : MonoBehaviour {
@@ -74,9 +73,7 @@ using UnityEngine.Advertisements;
 
 	public static void AddCash(int cashParam)
 	{
-	
-		// Stores cashParam as the new total instead of adding to the saved value.
-		PlayerPrefs.SetInt(cashPref, cashParam);
+		PlayerPrefs.SetInt(cashPref, getCash() + cashParam);
 	}
 	
 	

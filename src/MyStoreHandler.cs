@@ -189,7 +189,7 @@ public class MyStoreHandler : MonoBehaviour, IGSSInAppPurchases
 		if (Id.Equals(pelderixInApp.SKUS[1].ID))
 		{
 			ConsoliPELDERIXUtills.logScreen("In Apps Purchased Successfully: Unlock All Levels");
-            PlayerPrefs.GetInt("unlockLevel", 10);
+            PlayerPrefs.SetInt("unlockLevel", 10);
             Menus_Script_Handler.msh.levelCheck();
         }
         
@@ -223,7 +223,7 @@ public class MyStoreHandler : MonoBehaviour, IGSSInAppPurchases
         if (Id.Equals(pelderixInApp.SKUS[6].ID))
         {
             ConsoliPELDERIXUtills.logScreen("In Apps Purchased Successfully: Unlock Everything");
-            PlayerPrefs.GetInt("unlockLevel", 10);
+            PlayerPrefs.SetInt("unlockLevel", 10);
             Menus_Script_Handler.msh.levelCheck();
             ConsoliPELDERIXUtills.removeAds();
             RemoveAdsButton.SetActive(false);
