@@ -11,27 +11,38 @@ public static class Program
 {
     public static void Main()
     {
-        Scenes.Register();
-        Host.Load(0);
-        Host.Frame();
-        Host.Frame();
+        Start();
         string line;
         while ((line = Console.ReadLine()) != null)
         {
             if (Console.IsInputRedirected) Console.WriteLine("> " + line);
-            string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-            if (words.Length > 0 && Command(words)) Host.Frame();
+            Run(line);
         }
     }
 
-    // Runs one command; false where it ran its own frames.
-    public static bool Command(string[] words)
+    // Starts the game at scene 0; the splash loads the menu within these frames.
+    public static void Start()
     {
-        GameObject target = words.Length > 1 && words[0] != "key" && words[0] != "wait" ? Find(words[1]) : null;
-        switch (words.Length > 1 && target == null && words[0] != "key" && words[0] != "wait" ? "" : words[0])
+        Scenes.Register();
+        Host.Load(0);
+        Host.Frame();
+        Host.Frame();
+    }
+
+    // Runs one typed command, then one frame unless it ran its own.
+    public static void Run(string line)
+    {
+        string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        if (words.Length > 0 && Command(words)) Host.Frame();
+    }
+
+    static bool Command(string[] words)
+    {
+        bool named = words.Length > 1 && words[0] != "key" && words[0] != "wait";
+        GameObject target = named ? Find(words[1]) : null;
+        if (named && target == null) return true;
+        switch (words[0])
         {
-            case "":
-                break;
             case "click" when words.Length >= 3:
                 target.SendMessage(words[2], words.Length > 3 ? Argument(string.Join(" ", words.Skip(3))) : null);
                 break;
@@ -91,7 +102,7 @@ public static class Program
     {
         Console.WriteLine("scene " + UnityEngine.SceneManagement.SceneManager.GetActiveScene().buildIndex + ", time scale " + Time.timeScale
             + ", quality " + QualitySettings.GetQualityLevel() + ", volume " + AudioListener.volume + ", skybox " + RenderSettings.skybox?.name
-            + ", coins " + PlayerPrefs.GetInt("totalCoins_Earned") + ", unlockLevel " + PlayerPrefs.GetInt("unlockLevel", 1));
+            + ", coins " + PlayerPrefs.GetInt("totalCoins_Earned") + ", cash " + PlayerPrefs.GetInt(MyGameConstants.cashPref) + ", unlockLevel " + PlayerPrefs.GetInt("unlockLevel", 1));
         foreach (GameObject root in Host.Roots()) Show(root, "");
     }
 

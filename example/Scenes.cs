@@ -37,6 +37,8 @@ public static class Scenes
         sound.levelFail = Named<AudioClip>("LevelFail");
         sound.levelComplete = Named<AudioClip>("LevelComplete");
 
+        Add<MyGameConstants>("GameConstants");
+
         PELDERIXInAppPurchases inApp = Add<PELDERIXInAppPurchases>("InAppPurchases");
         inApp.SKUS = new[] { "remove_ads", "unlock_all_levels", "coins_pack_1", "coins_pack_2", "coins_pack_3", "unlock_all_cars", "unlock_everything" }
             .Select(id => new PELDERIXInAppPurchases.SKU { ID = id }).ToArray();
@@ -191,6 +193,7 @@ public static class Scenes
         game.GPCoinsText = Add<Text>("CoinsText", ui);
 
         game.totalLevels_Parent = Go("Levels");
+        game.fireInLevels = new GameObject[13];
         Go("Level0", game.totalLevels_Parent, false);
         for (int i = 1; i <= 12; i++)
         {
@@ -211,6 +214,7 @@ public static class Scenes
             traffic.AddComponent<BoxCollider>();
             At(traffic, 100 * i + 30, 0);
             traffic.AddComponent<SWS.splineMove>().pathContainer = Path("TrafficPath", level, 100 * i + 30, 0, 50);
+            game.fireInLevels[i] = At(Go("Fire", level), 100 * i + 10, 100);
             LevelTaskHandler final = Add<LevelTaskHandler>("FinalSpot", level, false);
             final.finalSpot = true;
             final.gameObject.AddComponent<BoxCollider>();
@@ -255,14 +259,12 @@ public static class Scenes
 
         game.CutScenesEntry = new GameObject[13];
         game.CutSceneExit = new GameObject[13];
-        game.fireInLevels = new GameObject[13];
         for (int i = 1; i <= 12; i++)
         {
             game.CutScenesEntry[i] = Go("CutsceneEntry" + i, null, false);
             Go("Shot", game.CutScenesEntry[i], false);
             game.CutSceneExit[i] = Go("CutsceneExit" + i, null, false);
             Go("Shot", game.CutSceneExit[i], false);
-            game.fireInLevels[i] = At(Go("Fire" + i), 100 * i + 10, 100);
         }
         game.hoseInHand_Person = Go("Hose", null, false);
         game.sprayWater = Go("SprayWater", game.hoseInHand_Person);

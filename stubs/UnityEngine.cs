@@ -163,7 +163,8 @@ namespace UnityEngine
 
         /// <summary>
         /// Calls the method of that name on each script of this active object, with the argument
-        /// where given; as in Unity, nothing is sent to an inactive object.
+        /// where given; as in Unity, nothing is sent to an inactive object. Host side: a static
+        /// method of the script is reached too.
         /// </summary>
         public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
         {
@@ -185,7 +186,9 @@ namespace UnityEngine
                     Type type = parameters[0].ParameterType;
                     args = new[] { value == null || type.IsInstanceOfType(value) ? value : Convert.ChangeType(value, type) };
                 }
-                Host.Invoke(script, method, args);
+                object result = Host.Invoke(script, method, args);
+                // Host side: a returned value is printed, since no caller takes it.
+                if (method.ReturnType != typeof(void)) Debug.Log(methodName + " returned " + result);
             }
             if (!received && options == SendMessageOptions.RequireReceiver) Debug.Log("SendMessage " + methodName + " has no receiver!");
         }
@@ -735,7 +738,7 @@ namespace UnityEngine
             if (methods.TryGetValue((type, name), out MethodInfo found)) return found;
             for (Type t = type; t != null && found == null; t = t.BaseType)
             {
-                found = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
+                found = t.GetMethods(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
                     .FirstOrDefault(m => m.Name == name && m.GetParameters().Length <= 1);
             }
             return methods[(type, name)] = found;
@@ -747,15 +750,16 @@ namespace UnityEngine
             if (method != null) Invoke(script, method, null);
         }
 
-        internal static void Invoke(MonoBehaviour script, MethodInfo method, object[] args)
+        internal static object Invoke(MonoBehaviour script, MethodInfo method, object[] args)
         {
             try
             {
-                method.Invoke(script, args);
+                return method.Invoke(method.IsStatic ? null : script, args);
             }
             catch (TargetInvocationException e)
             {
                 Report(e.InnerException);
+                return null;
             }
         }
 
