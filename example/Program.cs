@@ -119,6 +119,8 @@ public static class Program
         if (go.GetComponent<RCC_Camera>() is RCC_Camera cam && cam.playerCar) line += " following " + cam.playerCar.name;
         if (go.GetComponent<InvectorJoystick>() is InvectorJoystick joystick && joystick.stopMovement) line += " stopped";
         if (go.transform.position.magnitude > 0) line += " at " + go.transform.position;
+        Quaternion turn = go.transform.rotation;
+        if (turn.w != 1) line += " turned " + (2 * Math.Atan2(turn.y, turn.w) * 180 / Math.PI).ToString("0.0", CultureInfo.InvariantCulture) + " degrees about y";
         Console.WriteLine(line);
         for (int i = 0; i < go.transform.childCount; i++) Show(go.transform.GetChild(i).gameObject, indent + "  ");
     }

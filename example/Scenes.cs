@@ -1,6 +1,7 @@
 // The three scenes of the build, made in code in place of Unity's scene files: each builder
 // creates the objects that the scripts' fields and GetChild paths reach and sets the fields as the
 // inspector would. Art and sound are blank placeholders that carry a name only.
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
@@ -9,7 +10,8 @@ using UnityEngine.UI;
 public static class Scenes
 {
     // How many steps each level's branch of Gameplay_Script_Handler.taskHandler counts through.
-    public static readonly int[] stepsPerLevel = { 0, 4, 12, 2, 4, 3, 2, 12, 4, 4, 2, 4, 2 };
+    static readonly int[] stepsPerLevel = { 0, 4, 12, 2, 4, 3, 2, 12, 4, 4, 2, 4, 2 };
+    static readonly Dictionary<string, Object> assets = new Dictionary<string, Object>();
 
     public static void Register()
     {
@@ -309,8 +311,10 @@ public static class Scenes
         return Go(name, parent, active).AddComponent<T>();
     }
 
+    // An asset: made once and shared by every load, as Unity's assets are.
     static T Named<T>(string name) where T : Object, new()
     {
-        return new T { name = name };
+        if (!assets.TryGetValue(name, out Object asset)) assets[name] = asset = new T { name = name };
+        return (T)asset;
     }
 }
