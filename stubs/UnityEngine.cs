@@ -498,7 +498,6 @@ namespace UnityEngine
     {
         public static float timeScale = 1;
         public static float deltaTime { get; internal set; }
-        public static float time { get { return (float)Host.clock; } }
         public static int frameCount { get; internal set; }
     }
 

@@ -145,8 +145,11 @@ public class MenuTests : GameTest
         Assert.True(Shown("TuktukSelection") && !Shown("LevelSelection"));
         Assert.Single(Regex.Matches(Output, "interstitial of place 1"));
 
-        Run("click Menus Select_btn", "click Menus PlayLevel 2");
+        Run("click Menus Select_btn");
+        Find("Menus").SendMessage("PlayLevel", 2);
+        Assert.True(Shown("LoadingScreen"));
         Assert.Equal(2, PlayerPrefs.GetInt("Selected_level"));
+        Host.Frame();
         Assert.Equal(2, Scene());
     }
 
