@@ -184,7 +184,15 @@ namespace UnityEngine
                 if (parameters.Length == 1)
                 {
                     Type type = parameters[0].ParameterType;
-                    args = new[] { value == null || type.IsInstanceOfType(value) ? value : Convert.ChangeType(value, type) };
+                    try
+                    {
+                        args = new[] { value == null || type.IsInstanceOfType(value) ? value : Convert.ChangeType(value, type) };
+                    }
+                    catch (Exception)
+                    {
+                        Debug.Log(methodName + " takes a " + type.Name + ", not " + value);
+                        continue;
+                    }
                 }
                 object result = Host.Invoke(script, method, args);
                 // Host side: a returned value is printed, since no caller takes it.
