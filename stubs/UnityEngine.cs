@@ -170,7 +170,7 @@ namespace UnityEngine
         {
             if (!activeInHierarchy)
             {
-                Debug.Log(name + " is inactive: " + methodName + " not sent");
+                if (options == SendMessageOptions.RequireReceiver) Debug.Log(name + " is inactive: " + methodName + " not sent");
                 return;
             }
             bool received = false;
