@@ -10,7 +10,7 @@ public class ConsoliAds : MonoBehaviour
     public string rateUsURL;
     public string moreFunURL;
 
-    public bool hideAds { get { return PlayerPrefs.GetInt("RemoveAds") == 1; } }
+    public bool hideAds { get { return ConsoliPELDERIXUtills.adsRemoved; } }
 
     void Awake()
     {
@@ -19,7 +19,7 @@ public class ConsoliAds : MonoBehaviour
 
     public void LogScreen(string screenName)
     {
-        Debug.Log("Ads log screen: " + screenName);
+        ConsoliPELDERIXUtills.logScreen(screenName);
     }
 
     public string RateUsURL()
@@ -41,6 +41,8 @@ public class ConsoliAds : MonoBehaviour
 public static class ConsoliPELDERIXUtills
 {
     public enum ADTYPE { interstitial, staticInterstitial }
+
+    internal static bool adsRemoved { get { return PlayerPrefs.GetInt("RemoveAds") == 1; } }
 
     public static void logScreen(string screenName)
     {
@@ -86,6 +88,6 @@ public static class ConsoliPELDERIXUtills
 
     static void Show(string ad)
     {
-        Debug.Log(PlayerPrefs.GetInt("RemoveAds") == 1 ? "Ad not shown, ads removed: " + ad : "Ad shown: " + ad);
+        Debug.Log(adsRemoved ? "Ad not shown, ads removed: " + ad : "Ad shown: " + ad);
     }
 }

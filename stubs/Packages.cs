@@ -93,8 +93,8 @@ namespace SWS
     public class splineMove : MonoBehaviour
     {
         public PathManager pathContainer;
-        public float speed = 5;
-        public int currentPoint;
+        float speed = 5;
+        int currentPoint;
         bool paused;
 
         public void SetPath(PathManager newPath)
