@@ -569,7 +569,7 @@ public class Gameplay_Script_Handler : MonoBehaviour
         if (!incutscene)
         {
             // The truck is made kinematic so physics cannot push it while the passengers walk to
-            // it. Neither branch sets it back.
+            // it. DisableCutSceneStuff sets it back when the controls return.
             playerFireTruck.GetComponent<Rigidbody>().isKinematic = true;
             GameObject.FindGameObjectWithTag("Passenger").transform.GetChild(0).GetComponent<Animator>().SetBool("Iswalk", true);
             hideAllControls();
@@ -608,6 +608,7 @@ public class Gameplay_Script_Handler : MonoBehaviour
         timerBg.SetActive(true);
         show_all_game_play_buttons();
         vehicleControls.SetActive(true);
+        playerFireTruck.GetComponent<Rigidbody>().isKinematic = false;
         if (!incutscene)
         {
             GameObject.FindGameObjectWithTag("Passenger").transform.GetChild(1).gameObject.SetActive(false);
@@ -861,14 +862,14 @@ public class Gameplay_Script_Handler : MonoBehaviour
         }
 
         hide_all_game_play_buttons();
-        StartCoroutine(delayedTimeScaler_Pause());
+        StartCoroutine("delayedTimeScaler_Pause");
         pause_dailoug.SetActive(true);
 
     }
 
     /// <summary>
     /// The pause dialog shows at once, but the slowdown and the interstitial wait half a second.
-    /// Resuming within that half second lets this coroutine still slow time afterwards.
+    /// Resuming within that half second stops this coroutine, so neither happens.
     /// </summary>
     IEnumerator delayedTimeScaler_Pause()
     {
@@ -891,6 +892,7 @@ public class Gameplay_Script_Handler : MonoBehaviour
             SoundManager_Script._instance.gp_Sound_Resume();
         }
 
+        StopCoroutine("delayedTimeScaler_Pause");
         show_all_game_play_buttons();
         Time.timeScale = 1f;
         pause_dailoug.SetActive(false);
@@ -1036,7 +1038,7 @@ public class Gameplay_Script_Handler : MonoBehaviour
 
         // Selected_level is saved before loading scene 1. Coming_From_GP is written after
         // LoadScene, which works because the load only happens later in the frame.
-        if (selectedLevel_Prefs < totalLevels.Length)
+        if (selectedLevel_Prefs < totalLevels.Length - 1)
         {
             PlayerPrefs.SetInt("Selected_level", PlayerPrefs.GetInt("Selected_level", 1) + 1);
             selectedLevel_Prefs = PlayerPrefs.GetInt("Selected_level", 1);

@@ -30,7 +30,7 @@ public class LevelTaskHandler : MonoBehaviour {
         {
             imageFiller.fillAmount += 0.01f;
             yield return new WaitForSeconds(0.01f);
-            StartCoroutine(delayedUpdateHandler());
+            StartCoroutine("delayedUpdateHandler");
         }
         // The exact comparison with 1 relies on float accumulation reaching 1; the levelCompleted
         // check keeps the completion from starting twice.
@@ -39,7 +39,7 @@ public class LevelTaskHandler : MonoBehaviour {
             imageFiller.fillAmount = 0;
             imageParent.gameObject.SetActive(false);
             imageFiller.gameObject.SetActive(false);
-            StopCoroutine(delayedUpdateHandler());
+            StopCoroutine("delayedUpdateHandler");
             StartCoroutine(deleyedLevelComplete());
             
         }
@@ -89,7 +89,10 @@ public class LevelTaskHandler : MonoBehaviour {
             inParkingSpot = true;
             imageParent.gameObject.SetActive(true);
             imageFiller.gameObject.SetActive(true);
-            StartCoroutine(delayedUpdateHandler());
+            // A fill already running (a second collider of the same car) is stopped, so only one
+            // fills the bar.
+            StopCoroutine("delayedUpdateHandler");
+            StartCoroutine("delayedUpdateHandler");
         }
         else if (col.transform.root.GetComponent<Invector.CharacterController.vThirdPersonController>())
         {
@@ -116,7 +119,7 @@ public class LevelTaskHandler : MonoBehaviour {
             imageFiller.fillAmount = 0;
             imageParent.gameObject.SetActive(false);
             imageFiller.gameObject.SetActive(false);
-            StopCoroutine(delayedUpdateHandler());
+            StopCoroutine("delayedUpdateHandler");
         }
         else if (col.transform.root.GetComponent<Invector.CharacterController.vThirdPersonController>())
         {

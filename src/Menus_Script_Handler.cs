@@ -221,9 +221,9 @@ public class Menus_Script_Handler : MonoBehaviour, IGSSInAppPurchases
     }
     public void buy_tuktuk()
     {
-        // Checks CanBuy before the unlocked flag, so an owned vehicle still needs enough coins to
-        // switch from buy to select; the coins are only taken when the unlocked flag is still 0.
-        if (BikeRotate.ush.currentBike == 1 && MyStoreHandler.myStoreInstance.CanBuy(1))
+        // An owned vehicle switches from buy to select whatever the coins; the coins are only
+        // checked and taken when the unlocked flag is still 0.
+        if (BikeRotate.ush.currentBike == 1 && (PlayerPrefs.GetInt(MyGameConstants.vehicle2unlocked, 0) == 1 || MyStoreHandler.myStoreInstance.CanBuy(1)))
         {
             if (PlayerPrefs.GetInt(MyGameConstants.vehicle2unlocked, 0) == 0)
             {
@@ -237,7 +237,7 @@ public class Menus_Script_Handler : MonoBehaviour, IGSSInAppPurchases
         }
 
 
-        if (BikeRotate.ush.currentBike == 2 && MyStoreHandler.myStoreInstance.CanBuy(2))
+        if (BikeRotate.ush.currentBike == 2 && (PlayerPrefs.GetInt(MyGameConstants.vehicle3unlocked, 0) == 1 || MyStoreHandler.myStoreInstance.CanBuy(2)))
         {
             if (PlayerPrefs.GetInt(MyGameConstants.vehicle3unlocked, 0) == 0)
             {
@@ -539,7 +539,7 @@ public class Menus_Script_Handler : MonoBehaviour, IGSSInAppPurchases
             case 3:
                 QualitySettings.SetQualityLevel(5);
                 QualitySettings.vSyncCount = 0;
-                QualitySettings.antiAliasing = 1;
+                QualitySettings.antiAliasing = 2;
 
                 lowButton.sprite = lowButton_OFF;
                 mediumButton.sprite = mediumButton_OFF;
@@ -585,9 +585,9 @@ public class Menus_Script_Handler : MonoBehaviour, IGSSInAppPurchases
         playerPrefUnlockValue = PlayerPrefs.GetInt("unlockLevel",1); // Getting the Prefs value here at the start
 
         // Clears the lock on levels 1..unlockLevel (indices 0..value-1), with 1 as the default so
-        // the first level is always open. Locks are only ever hidden here, never shown again. If
-        // unlockLevel goes above level.Length, level[i] throws once i reaches the array length.
-        for (int i = 0; i < playerPrefUnlockValue; i++)
+        // the first level is always open. Locks are only ever hidden here, never shown again. An
+        // unlockLevel above level.Length (after the last level, or a later rewarded ad) opens all.
+        for (int i = 0; i < playerPrefUnlockValue && i < level.Length; i++)
         {
             level[i].transform.GetChild(0).gameObject.SetActive(false); // i used 0 here because my lock gameObject for level comes to index 0 of the level
         }

@@ -310,19 +310,43 @@ namespace UnityEngine
         /// </summary>
         public void StartCoroutine(IEnumerator routine)
         {
+            StartRoutine(routine, null);
+        }
+
+        /// <summary>
+        /// Starts this script's coroutine method of that name; only a routine started by name can
+        /// be stopped by name.
+        /// </summary>
+        public void StartCoroutine(string methodName)
+        {
+            StartRoutine((IEnumerator)Host.Method(GetType(), methodName).Invoke(this, null), methodName);
+        }
+
+        void StartRoutine(IEnumerator routine, string methodName)
+        {
             if (!gameObject.activeInHierarchy)
             {
                 Debug.Log("Coroutine couldn't be started because the game object '" + name + "' is inactive!");
                 return;
             }
-            Routine started = new Routine { enumerator = routine };
+            Routine started = new Routine { enumerator = routine, methodName = methodName };
             routines.Add(started);
             Step(started);
         }
 
         public void StopCoroutine(IEnumerator routine)
         {
-            foreach (Routine running in routines.Where(r => r.enumerator == routine).ToList())
+            StopRoutines(r => r.enumerator == routine);
+        }
+
+        public void StopCoroutine(string methodName)
+        {
+            StopRoutines(r => r.methodName == methodName);
+        }
+
+        void StopRoutines(Func<Routine, bool> which)
+        {
+            foreach (Routine running in routines.Where(which).ToList())
             {
                 running.stopped = true;
                 routines.Remove(running);
@@ -360,6 +384,7 @@ namespace UnityEngine
     internal class Routine
     {
         public IEnumerator enumerator;
+        public string methodName;
         public int frame;
         public double wakeAt;
         public bool stopped;

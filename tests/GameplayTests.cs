@@ -124,6 +124,8 @@ public class GameplayTests : GameTest
         Assert.True(walker.enabled && Shown("Passenger3"));
         Assert.Equal("PathOut", walker.pathContainer.name);
         Assert.InRange(walker.transform.position.x, 1f, 9f);
+        Run("wait 0.5");
+        Assert.False(Find("FireTruck").GetComponent<Rigidbody>().isKinematic);
     }
 
     [Fact]
@@ -187,6 +189,18 @@ public class GameplayTests : GameTest
         Assert.Equal(4, PlayerPrefs.GetInt("unlockLevel"));
         Assert.Equal(700 + 200, Coins());
         Assert.True(Shown("LevelComplete") && !Shown("RateUs"));
+    }
+
+    [Fact]
+    public void AfterTheLastLevelNextKeepsItSelectedAndLevelSelectionOpens()
+    {
+        Level(12);
+        Game.level_complete_test = true;
+        Run("wait 0.1", "click Gameplay next_button_pressed", "wait 0.1");
+        Assert.Equal(12, PlayerPrefs.GetInt("Selected_level"));
+        Run("click Menus Select_btn");
+        Assert.True(Shown("LevelSelection"));
+        Assert.DoesNotContain("Exception", Output);
     }
 
     [Fact]

@@ -112,7 +112,10 @@ public class MenuTests : GameTest
         Assert.Equal(0, PlayerPrefs.GetInt(MyGameConstants.vehicle3unlocked));
         Assert.True(Shown("Cost2") && Shown("BuyButton"));
 
-        Run("click TuktukSelection previous_bike", "click Menus Select_btn");
+        // Owned, vehicle 1 switches to select with no coins left.
+        Run("click TuktukSelection previous_bike", "click Menus buy_tuktuk");
+        Assert.True(Shown("SelectButton") && !Shown("BuyButton"));
+        Run("click Menus Select_btn");
         Assert.Equal(1, PlayerPrefs.GetInt("Current_Rickshaw"));
         Assert.Equal("Tuktuk1Texture", Menus_Script_Handler.msh.Auto.transform.GetChild(2).GetChild(2).GetComponent<Renderer>().sharedMaterial.mainTexture.name);
         Assert.True(Shown("LevelSelection") && !Shown("TuktukSelection"));
@@ -166,6 +169,11 @@ public class MenuTests : GameTest
         Run("click Menus showRewardedAd");
         Assert.False(Shown("Level12/Lock"));
         Assert.False(Shown("RewardedAdButton") || Shown("UnlockAllButton"));
+
+        // Every level open, the store's video still pays and the level locks stay whole.
+        Run("click Store showRewardedAd");
+        Assert.Equal(650, Coins());
+        Assert.DoesNotContain("Exception", Output);
     }
 
     [Fact]
