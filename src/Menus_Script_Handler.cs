@@ -346,35 +346,35 @@ public class Menus_Script_Handler : MonoBehaviour, IGSSInAppPurchases
     }
 
     #region SETTINGS_ABOUT_US_BUTTONS
-    public void aboutUsDialoug(bool temp)
+    public void aboutUsDialoug(bool show)
     {
         if (SoundManager_Script._instance != null)
         {
             SoundManager_Script._instance.buttonClickSound();
         }
 
-        if (temp)
+        if (show)
         {
             aboutUs_Dialoug.SetActive(true);
         }
-        else if (!temp)
+        else if (!show)
         {
             aboutUs_Dialoug.SetActive(false);
         }
     }
 
-    public void settingsDialoug(bool temp)
+    public void settingsDialoug(bool show)
     {
         if (SoundManager_Script._instance != null)
         {
             SoundManager_Script._instance.buttonClickSound();
         }
 
-        if (temp)
+        if (show)
         {
             settings_Dialoug.SetActive(true);
         }
-        else if (!temp)
+        else if (!show)
         {
             settings_Dialoug.SetActive(false);
         }
@@ -507,7 +507,7 @@ public class Menus_Script_Handler : MonoBehaviour, IGSSInAppPurchases
     #region SETTINGS_MENU_BUTTONS_LISTENER
 
     #region QUALITY_BUTTONS
-    public void changeQuality_Settings(int temp)
+    public void changeQuality_Settings(int quality)
     {
         if (SoundManager_Script._instance != null)
         {
@@ -516,7 +516,7 @@ public class Menus_Script_Handler : MonoBehaviour, IGSSInAppPurchases
 
         // The quality indices 1, 3 and 5 are positions in the project's quality settings list and
         // must exist there. Any value other than 1, 2 or 3 changes nothing.
-        switch (temp)
+        switch (quality)
         {
             case 1:
                 QualitySettings.SetQualityLevel(1);

@@ -86,9 +86,9 @@ public class MyStoreHandler : MonoBehaviour, IGSSInAppPurchases
 		return temp;
 	}
 
-	public void setTotalCoins(int temp)
+	public void setTotalCoins(int coins)
     {
-         totalCoins = temp;
+         totalCoins = coins;
          PlayerPrefs.SetInt("totalCoins_Earned", totalCoins);
 	}
 
@@ -152,10 +152,10 @@ public class MyStoreHandler : MonoBehaviour, IGSSInAppPurchases
 	/// <summary>
 	/// this methods is getting called from unity's Onclick method, this methods calls a onclick method in PELDERIXInAppPurchases script that needs a position
 	/// </summary>
-	/// <param name="temp"></param>
-	public void buyInApp(int temp)
+	/// <param name="index"></param>
+	public void buyInApp(int index)
 	{
-        handlerIAPItem(pelderixInApp.SKUS[temp].ID);
+        handlerIAPItem(pelderixInApp.SKUS[index].ID);
 	}
 
 

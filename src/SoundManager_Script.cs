@@ -43,22 +43,22 @@ public class SoundManager_Script : MonoBehaviour {
       
     }
 
-    public void set_AudioListinerVolume(float temp)
+    public void set_AudioListinerVolume(float volume)
     {
-        AudioListener.volume = temp;
-        volumeSilder.value = temp;
+        AudioListener.volume = volume;
+        volumeSilder.value = volume;
     }
 
-    public void set_AudioListinerMusic(float temp)
+    public void set_AudioListinerMusic(float volume)
     {
-        gameObject.transform.GetChild(0).GetComponent<AudioSource>().volume = temp;
-        musicSilder.value = temp;
+        gameObject.transform.GetChild(0).GetComponent<AudioSource>().volume = volume;
+        musicSilder.value = volume;
     }
 
 
-    public void playMusic_Sound(AudioClip temp)
+    public void playMusic_Sound(AudioClip clip)
     {
-        gameObject.transform.GetChild(0).GetComponent<AudioSource>().clip = temp;
+        gameObject.transform.GetChild(0).GetComponent<AudioSource>().clip = clip;
         gameObject.transform.GetChild(0).GetComponent<AudioSource>().Play();
     }
 
@@ -77,9 +77,9 @@ public class SoundManager_Script : MonoBehaviour {
         gameObject.transform.GetChild(2).GetComponent<AudioSource>().Play();
     }
 
-    public void levelFail_Or_CompleteSound(AudioClip temp)
+    public void levelFail_Or_CompleteSound(AudioClip clip)
     {
-        gameObject.transform.GetChild(3).GetComponent<AudioSource>().clip = temp;
+        gameObject.transform.GetChild(3).GetComponent<AudioSource>().clip = clip;
         gameObject.transform.GetChild(3).GetComponent<AudioSource>().Play();
     }
 

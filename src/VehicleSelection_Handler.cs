@@ -174,7 +174,7 @@ public class VehicleSelection_Handler : MonoBehaviour
         insufficientCoins.SetActive(false);
     }
 
-    public void SelectionButtonEvent(string temp)
+    public void SelectionButtonEvent(string direction)
     {
         if (SoundManager_Script._instance != null)
         {
@@ -184,14 +184,14 @@ public class VehicleSelection_Handler : MonoBehaviour
 
         vehicleRev[shownId].GetComponent<AudioSource>().enabled = false;
 
-        if (temp.Equals("Left"))
+        if (direction.Equals("Left"))
         {
             shownId--;
             leftRight_Button_Activity();
             iTween.MoveTo(vehicleSelection_Cam, new Vector3(vehicleSelection_Cam.transform.position.x, vehicleSelection_Cam.transform.position.y, cameraLookAt_ZAxis[shownId]), 2f);
         }
 
-        if (temp.Equals("Right"))
+        if (direction.Equals("Right"))
         {
             shownId++;
             leftRight_Button_Activity();
