@@ -45,11 +45,11 @@ public class MyStoreHandler : MonoBehaviour, IGSSInAppPurchases
 
     private void OnEnable()
     {
-        ConsoliAds.onRewardedVideoAdShownEvent += rewardedAdCompleted2;
+        ConsoliAds.onRewardedVideoAdShownEvent += rewardedAdCompleted;
     }
     private void OnDisable()
     {
-        ConsoliAds.onRewardedVideoAdShownEvent -= rewardedAdCompleted2;
+        ConsoliAds.onRewardedVideoAdShownEvent -= rewardedAdCompleted;
     }
     void Start()
 	{
@@ -82,8 +82,7 @@ public class MyStoreHandler : MonoBehaviour, IGSSInAppPurchases
 
 	public int getTotalCoins()
 	{
-		int temp = PlayerPrefs.GetInt("totalCoins_Earned");
-		return temp;
+		return PlayerPrefs.GetInt("totalCoins_Earned");
 	}
 
 	public void setTotalCoins(int coins)
@@ -137,7 +136,7 @@ public class MyStoreHandler : MonoBehaviour, IGSSInAppPurchases
         ConsoliPELDERIXUtills.showRewardedVideo();
     }
 
-	private void rewardedAdCompleted2()
+	private void rewardedAdCompleted()
     { 
         if(inMyStoreRewardedAds)
         {
