@@ -193,8 +193,8 @@ public class Menus_Script_Handler : MonoBehaviour, IGSSInAppPurchases
         // Intialize the Sound Fx Dialoug
         SoundManager_Script._instance.volumeSilder = volumeSilder_ref;
         SoundManager_Script._instance.musicSilder = musicSilder_ref;
-        SoundManager_Script._instance.set_AudioListinerVolume(PlayerPrefs.GetFloat("savedVolume", 1.0f));
-        SoundManager_Script._instance.set_AudioListinerMusic(PlayerPrefs.GetFloat("savedMusicVolume", 1.0f));
+        SoundManager_Script._instance.set_AudioListinerVolume(PlayerPrefs.GetFloat(MyGameConstants.fxVolume, 1.0f));
+        SoundManager_Script._instance.set_AudioListinerMusic(PlayerPrefs.GetFloat(MyGameConstants.musicVolume, 1.0f));
 
         UpdateCoinsText();
     }

@@ -33,13 +33,13 @@ public class SoundManager_Script : MonoBehaviour {
     public void changeVolume()
     {
         AudioListener.volume = volumeSilder.value;
-        PlayerPrefs.SetFloat("savedVolume", volumeSilder.value);
+        PlayerPrefs.SetFloat(MyGameConstants.fxVolume, volumeSilder.value);
     }
 
     public void changeMusic_Vol()
     {
         gameObject.transform.GetChild(0).GetComponent<AudioSource>().volume = musicSilder.value;
-        PlayerPrefs.SetFloat("savedMusicVolume", musicSilder.value);
+        PlayerPrefs.SetFloat(MyGameConstants.musicVolume, musicSilder.value);
       
     }
 
