@@ -652,7 +652,7 @@ public class Gameplay_Script_Handler : MonoBehaviour
     public void enableLevelCompleteTrigger() {
         // The trigger is the last child of the current level root, so adding children after it
         // changes which object turns on.
-        totalLevels[selectedLevel_Prefs].transform.GetChild(totalLevels[selectedLevel_Prefs].transform.childCount-1).gameObject.SetActive(true); ;
+        totalLevels[selectedLevel_Prefs].transform.GetChild(totalLevels[selectedLevel_Prefs].transform.childCount-1).gameObject.SetActive(true);
     }
     public void civilClothesHandler()
     {
@@ -1076,7 +1076,7 @@ public class Gameplay_Script_Handler : MonoBehaviour
     {
         Debug.Log("Activating");
         CutScenesEntry[level].SetActive(true);
-        CutScenesEntry[level].gameObject.transform.GetChild(0).gameObject.SetActive(true);
+        CutScenesEntry[level].transform.GetChild(0).gameObject.SetActive(true);
         yield return new WaitForSeconds(3);
         fadeToBlack.SetActive(true);
         yield return new WaitForSeconds(1);
@@ -1098,7 +1098,7 @@ public class Gameplay_Script_Handler : MonoBehaviour
         yield return new WaitForSeconds(1);
         fadeToBlack.SetActive(false);
         CutSceneExit[level].SetActive(true);
-        CutSceneExit[level].gameObject.transform.GetChild(0).gameObject.SetActive(true);
+        CutSceneExit[level].transform.GetChild(0).gameObject.SetActive(true);
         yield return new WaitForSeconds(4);
         fadeToBlack.SetActive(true);
         yield return new WaitForSeconds(1);
