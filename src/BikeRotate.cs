@@ -6,14 +6,14 @@ using UnityEngine;
 /// </summary>
 public class BikeRotate : MonoBehaviour
 {
-    public static BikeRotate ush;
+    public static BikeRotate instance;
     public int currentBike;
     public GameObject[] bikes;
     public GameObject[] Cost_text;
 
     void Awake()
     {
-        ush = this;
+        instance = this;
     }
 
     void Start()

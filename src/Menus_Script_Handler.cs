@@ -204,7 +204,7 @@ public class Menus_Script_Handler : MonoBehaviour, IGSSInAppPurchases
     {
         // Vehicles 1 and 2 can be bought, so they show the buy button; vehicle 0 always shows
         // select.
-        if (BikeRotate.ush.currentBike == 1 || BikeRotate.ush.currentBike == 2)
+        if (BikeRotate.instance.currentBike == 1 || BikeRotate.instance.currentBike == 2)
         {
             buy_btn.SetActive(true);
             select_btn.SetActive(false);
@@ -223,13 +223,13 @@ public class Menus_Script_Handler : MonoBehaviour, IGSSInAppPurchases
     {
         // An owned vehicle switches from buy to select whatever the coins; the coins are only
         // checked and taken when the unlocked flag is still 0.
-        if (BikeRotate.ush.currentBike == 1 && (PlayerPrefs.GetInt(MyGameConstants.vehicle2unlocked, 0) == 1 || MyStoreHandler.myStoreInstance.CanBuy(1)))
+        if (BikeRotate.instance.currentBike == 1 && (PlayerPrefs.GetInt(MyGameConstants.vehicle2unlocked, 0) == 1 || MyStoreHandler.myStoreInstance.CanBuy(1)))
         {
             if (PlayerPrefs.GetInt(MyGameConstants.vehicle2unlocked, 0) == 0)
             {
                 MyStoreHandler.myStoreInstance.BuyItem(1);
                 mmCoinsText.text = MyStoreHandler.myStoreInstance.getTotalCoins().ToString();
-                BikeRotate.ush.Cost_text[0].SetActive(false);
+                BikeRotate.instance.Cost_text[0].SetActive(false);
             }
             select_btn.SetActive(true);
             buy_btn.SetActive(false);
@@ -237,13 +237,13 @@ public class Menus_Script_Handler : MonoBehaviour, IGSSInAppPurchases
         }
 
 
-        if (BikeRotate.ush.currentBike == 2 && (PlayerPrefs.GetInt(MyGameConstants.vehicle3unlocked, 0) == 1 || MyStoreHandler.myStoreInstance.CanBuy(2)))
+        if (BikeRotate.instance.currentBike == 2 && (PlayerPrefs.GetInt(MyGameConstants.vehicle3unlocked, 0) == 1 || MyStoreHandler.myStoreInstance.CanBuy(2)))
         {
             if (PlayerPrefs.GetInt(MyGameConstants.vehicle3unlocked, 0) == 0)
             {
                 MyStoreHandler.myStoreInstance.BuyItem(2);
                 mmCoinsText.text = MyStoreHandler.myStoreInstance.getTotalCoins().ToString();
-                BikeRotate.ush.Cost_text[1].SetActive(false);
+                BikeRotate.instance.Cost_text[1].SetActive(false);
             }
             select_btn.SetActive(true);
             buy_btn.SetActive(false);
@@ -460,7 +460,7 @@ public class Menus_Script_Handler : MonoBehaviour, IGSSInAppPurchases
             SoundManager_Script._instance.buttonClickSound();
         }
 
-        if (BikeRotate.ush.currentBike == 0)
+        if (BikeRotate.instance.currentBike == 0)
         {
             PlayerPrefs.SetInt("Current_Rickshaw", 0);
             // Writing to sharedMaterial changes the asset used by every renderer that shares it,
@@ -469,13 +469,13 @@ public class Menus_Script_Handler : MonoBehaviour, IGSSInAppPurchases
             Auto.transform.GetChild(2).GetChild(2).GetComponent<Renderer>().sharedMaterial.SetTexture("_MainTex", m_MainTexture[0]);
 
         }
-        if (BikeRotate.ush.currentBike == 1)
+        if (BikeRotate.instance.currentBike == 1)
         {
             PlayerPrefs.SetInt("Current_Rickshaw", 1);
             Auto.transform.GetChild(2).GetChild(2).GetComponent<Renderer>().sharedMaterial.SetTexture("_MainTex", m_MainTexture[1]);
         }
 
-        if (BikeRotate.ush.currentBike == 2)
+        if (BikeRotate.instance.currentBike == 2)
         {
             PlayerPrefs.SetInt("Current_Rickshaw", 2);
             Auto.transform.GetChild(2).GetChild(2).GetComponent<Renderer>().sharedMaterial.SetTexture("_MainTex", m_MainTexture[2]);

@@ -97,7 +97,7 @@ public class MenuTests : GameTest
     {
         Menu();
         Run("click Menus playButton", "click TuktukSelection previous_bike");
-        Assert.Equal(0, BikeRotate.ush.currentBike);
+        Assert.Equal(0, BikeRotate.instance.currentBike);
         Run("click TuktukSelection next_bike");
         Assert.True(Shown("Tuktuk1") && !Shown("Tuktuk0") && Shown("BuyButton"));
         Run("click Menus buy_tuktuk", "click Menus buy_tuktuk");
@@ -108,7 +108,7 @@ public class MenuTests : GameTest
 
         // Too few coins for vehicle 2: nothing changes; the panel stops at vehicle 2.
         Run("click TuktukSelection next_bike", "click Menus buy_tuktuk", "click TuktukSelection next_bike");
-        Assert.Equal(2, BikeRotate.ush.currentBike);
+        Assert.Equal(2, BikeRotate.instance.currentBike);
         Assert.Equal(0, PlayerPrefs.GetInt(MyGameConstants.vehicle3unlocked));
         Assert.True(Shown("Cost2") && Shown("BuyButton"));
 
